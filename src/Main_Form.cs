@@ -37,6 +37,8 @@ namespace Game
 			mouse.Update();
 			if (next == New_Screen_State.Menu)
 				screen = new Menu_Screen(res);
+			else if (next >= New_Screen_State.Game_1_Plr)
+				screen = new Game_Screen(res, next - New_Screen_State.Game_1_Plr + 1);
 			Invalidate();
 		}
 
