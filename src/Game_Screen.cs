@@ -10,10 +10,12 @@ namespace Game
 	public class Game_Screen : Screen
 	{
 		/// <summary>
-		/// Timing in frames: a shot's pixels a frame, frames per explosion image.
+		/// Timing in frames: a shot's pixels a frame, frames per explosion image, the computer's
+		/// pause before it acts.
 		/// </summary>
 		public static int Shot_Speed = 8;
 		public static int Explosion_Frames = 4;
+		public static int Computer_Delay = 16;
 
 		public Game_State state;
 		Resources res;
@@ -21,6 +23,7 @@ namespace Game
 		Gfx_Button[] buttons = new Gfx_Button[6];
 		int mouse_on_over = -1;
 		bool leave = false;
+		int computer_wait = 0;
 
 		/// <summary>
 		/// The shot in flight, fired by the player whose turn it is: 0 bullet, 1 missile; it
@@ -59,8 +62,17 @@ namespace Game
 				return New_Screen_State.None;
 			}
 
+			Player_State cur = state.players[state.turn];
 			if (shot_on)
 				Update_Shot();
+			else if (cur.is_computer)
+			{
+				if (++computer_wait >= Computer_Delay)
+				{
+					computer_wait = 0;
+					Do_Turn(Computer_Choice(cur));
+				}
+			}
 			else if (mouse.Is_Released(Mouse_Key.Left) && mouse_on_over >= 0)
 				Do_Turn((Turn_Type)buttons[mouse_on_over].user_data);
 			return New_Screen_State.None;
@@ -169,6 +181,22 @@ namespace Game
 		{
 			do state.turn = (state.turn + 1) % state.players.Length;
 			while (state.players[state.turn].health <= 0);
+		}
+
+		/// <summary>
+		/// Shoots at an opponent in line, else steps forward, else turns at random.
+		/// </summary>
+		Turn_Type Computer_Choice(Player_State plr)
+		{
+			int x, y;
+			if (Find_Target(plr, out x, out y) != null)
+			{
+				if (plr.missiles > 0) return Turn_Type.Fire_Missile;
+				if (plr.ammo > 0) return Turn_Type.Fire_Ammo;
+			}
+			if (state.Is_Valid_Dir(plr, Player_State.dir_x[plr.dir], Player_State.dir_y[plr.dir]))
+				return Turn_Type.Move_Fwd;
+			return (Resources.random.Next(2) == 0 ? Turn_Type.Turn_Left : Turn_Type.Turn_Right);
 		}
 
 		public void Key_Pressed(Keys key)

@@ -169,5 +169,32 @@ namespace Game.Tests
 			for (int i = 0; i < 3; i++)
 				Assert.Equal(tiles.GetPixel(i * 32 + 1, 1).ToArgb(), bmp.GetPixel(i * 32 + 1, 1).ToArgb());
 		}
+
+		[Fact]
+		public void The_Computer_Shoots_An_Opponent_In_Line()
+		{
+			New_Game(1);
+			Player_State computer = state.players[1];
+			computer.x = 8;
+			computer.y = 2;
+			computer.dir = 0;
+			computer.missiles = 0;
+			state.turn = 1;
+			Click(Turn_Type.Pass);
+			Run(Game_Screen.Computer_Delay + 200);
+			Assert.Equal(new[] { 6, 2, 0 }, new[] { state.players[0].health, computer.ammo, state.turn });
+		}
+
+		[Fact]
+		public void The_Computer_Turns_Before_A_Wall()
+		{
+			New_Game(1);
+			Player_State computer = state.players[1];
+			state.board[3, 5] = Board_Block.Wall;
+			state.turn = 1;
+			Run(Game_Screen.Computer_Delay);
+			Assert.Equal(new[] { 2, 5, 0 }, new[] { computer.x, computer.y, state.turn });
+			Assert.NotEqual(2, computer.dir);
+		}
 	}
 }
