@@ -49,6 +49,7 @@ namespace Game
 				// Translucent black backdrop, alpha 130 of 255.
 				Brush shade = new SolidBrush(Color.FromArgb(130, 0, 0, 0));
 				g.FillRectangle(shade, area);
+				shade.Dispose();
 			}
 
 			if (text != null)
@@ -58,6 +59,7 @@ namespace Game
 				Brush br = new SolidBrush(Color.FromArgb(alpha, 255, 255, 255));
 				Resources.Write_Center(g, br, font, text,
 					area.X + area.Width / 2, area.Y + area.Height / 2);
+				br.Dispose();
 			}
 
 			if (icon != null)

@@ -86,6 +86,7 @@ namespace Game
 
 					g.FillRectangle(br, px - hlf2, py - hlf2, hlf, hlf);
 				}
+			br.Dispose();
 
 			for (int i = 0; i < buttons.Length; i++)
 				buttons[i].Draw(g, mouse_on_over == i);
@@ -108,6 +109,8 @@ namespace Game
 			Resources.Write_Shade(g, small, (
 				"Author: Pat Doe    Version: " + Menu_Screen.version)
 				, 2, scr_h - 18);
+			f1.Dispose(); small.Dispose();
+			shd1.Dispose(); fnt1.Dispose();
 		}
 	}
 }

@@ -71,6 +71,7 @@ namespace Game
 			Brush br = new SolidBrush(col);
 			Write_Center(g, Brushes.Black, f, s, x + sh, y + sh);
 			Write_Center(g, br, f, s, x, y);
+			br.Dispose();
 		}
 
 		public static void Draw_Image(Graphics g, Bitmap b, int x, int y)

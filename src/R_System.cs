@@ -96,7 +96,7 @@ namespace Game
 						foreach (Player_State plr in players)
 						{
 							// Later slots are still null while earlier players are being placed.
-							if (plr == null) continue;
+							if (plr == null || plr == cur) continue;
 							if (plr.x == rand_x || plr.y == rand_y)
 								valid = false;
 							if (!valid) break;
