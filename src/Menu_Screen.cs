@@ -73,10 +73,10 @@ namespace Game
 			for (int y = -1; y < set_h; y++)
 				for (int x = -1; x < set_w; x++)
 				{
-					float AA1 = (float)Math.Sin(ang + (float)y * 0.5f);
-					float BB1 = (float)Math.Sin(ang + (float)x * 0.4f);
+					float row_wave = (float)Math.Sin(ang + y * 0.5f);
+					float col_wave = (float)Math.Sin(ang + x * 0.4f);
 
-					float t = ang + x * (float)Math.Cos(AA1) * 0.1f + y * (float)Math.Sin(BB1) * 0.1f;
+					float t = ang + x * (float)Math.Cos(row_wave) * 0.1f + y * (float)Math.Sin(col_wave) * 0.1f;
 					float a = (float)(Math.Sin(t * 0.023f) * Math.Cos(t * 0.003f));
 					float b = (float)(Math.Cos(t * 0.043f) * Math.Sin(t * 0.011f));
 					float px = (float)(Math.Cos(t * a) * Math.Sin(t * 1.234f));
